@@ -31,10 +31,9 @@ namespace Inspiration
             List<Pawn> neededPawns = new List<Pawn>();
             foreach (Pawn p in pawnList)
             {
-                List<SkillRecord> allSkills = p.skills.skills;
                 // Level 20 is the cap here; a pawn qualifies only with some enabled skill below
                 // it.
-                if (allSkills.Exists(oneSkill => oneSkill.levelInt < 20 && !oneSkill.TotallyDisabled)) // is someone need the skill-up ?
+                if (p.skills.skills.Exists(oneSkill => oneSkill.levelInt < 20 && !oneSkill.TotallyDisabled)) // is someone need the skill-up ?
                 {
                     neededPawns.Add(p);
                 }

@@ -28,8 +28,7 @@ namespace Inspiration
             List<Pawn> neededPawns = new List<Pawn>();
             foreach (Pawn p in pawnList)
             {
-                List<SkillRecord> allSkills = p.skills.skills;
-                if (allSkills.Exists(oneSkill => oneSkill.levelInt < 20 && !oneSkill.TotallyDisabled)) // is someone need the skill-up ?
+                if (p.skills.skills.Exists(oneSkill => oneSkill.levelInt < 20 && !oneSkill.TotallyDisabled)) // is someone need the skill-up ?
                 {
                     neededPawns.Add(p);
                 }
