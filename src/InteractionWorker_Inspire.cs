@@ -23,8 +23,8 @@ namespace Inspiration
         {
             // Skills above level 10 or with any passion count, so an unskilled but passionate
             // skill can still be chosen.
-            List<SkillRecord> allSkills = initiator.skills.skills.FindAll(eachSkill => eachSkill.levelInt > 10 || eachSkill.passion.Equals(Passion.Minor) || eachSkill.passion.Equals(Passion.Major));
-            SkillRecord chosenSkill = allSkills.RandomElement(); // initiator's main skill
+            List<SkillRecord> mainSkills = initiator.skills.skills.FindAll(eachSkill => eachSkill.levelInt > 10 || eachSkill.passion.Equals(Passion.Minor) || eachSkill.passion.Equals(Passion.Major));
+            SkillRecord chosenSkill = mainSkills.RandomElement(); // initiator's main skill
             if (chosenSkill == null)
             {
                 return;
